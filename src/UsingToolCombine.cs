@@ -31,9 +31,8 @@ public class UsingToolCombine : MonoBehaviour,IPointerClickHandler
 
     void Start()
     {
-        // Counts uses left after the first, so a list of 3 names triggers the final step on its
-        // 3rd match.
-        remainTimes = usingToolNames.Count - 1;
+        // Counts the uses left, so a list of 3 names triggers the final step on its 3rd match.
+        remainTimes = usingToolNames.Count;
     }
 
     int index = 0;
