@@ -77,6 +77,15 @@ public class LevelTests {
         Engine.Run(2);
     }
 
+    // Opens a clock page with both steps done and lets the cleaning run out.
+    void Clean(string clock)
+    {
+        Steps.AddStep("SeedGet");
+        Steps.AddStep("GemGet");
+        Load("W1", clock, "Secondary");
+        Engine.Run(3);
+    }
+
     void Cook()
     {
         Give("冻肉", 1);
@@ -192,12 +201,9 @@ public class LevelTests {
     [Fact]
     public void CleaningSwapsTheDayRoom()
     {
-        Steps.AddStep("SeedGet");
-        Steps.AddStep("GemGet");
         Load("W1", "W1D", "Mains");
         Load("W2", "W2D", "Mains");
-        Load("W1", "W1Clock", "Secondary");
-        Engine.Run(3);
+        Clean("W1Clock");
         Assert.Null(Find("Mains/W1D"));
         Assert.Equal("WW1D", Find("Mains").GetChild(0).name);
         Assert.Null(Find("Mains/W2D/ToW1D"));
@@ -221,10 +227,7 @@ public class LevelTests {
     [Fact]
     public void AngryGirlSendsToWW1NOnceTheNightRoomIsClean()
     {
-        Steps.AddStep("SeedGet");
-        Steps.AddStep("GemGet");
-        Load("W1", "W1ClockN", "Secondary");
-        Engine.Run(3);
+        Clean("W1ClockN");
         Start();
         Load("W4", "W4N", "Mains");
         Engine.Run(3);
