@@ -25,7 +25,7 @@ public class AngryGirl : MonoBehaviour {
         Image img2 = eyeLight2.GetComponent<Image>();
 
         img1.color = new Color(img1.color.r, img1.color.g, img1.color.b, 0);
-        img2.color = new Color(img1.color.r, img1.color.g, img1.color.b, 0);
+        img2.color = new Color(img2.color.r, img2.color.g, img2.color.b, 0);
         img1.gameObject.SetActive(true);
         img2.gameObject.SetActive(true);
         // Four yoyo loops of 0.4 s blink the eyes over 1.6 s, matching the scale tween and the
