@@ -182,7 +182,6 @@ public class Tools : MonoBehaviour {
         if(usingTool.childCount > 0)
         {
             Transform tr = usingTool.GetChild(0);
-            Transform toolUsing = usingTool;
             // The picture is lifted out to the panel so it can fly to the clicked object above the
             // bar's layout.
             tr.SetParent(PanelManager.panel);
@@ -197,11 +196,11 @@ public class Tools : MonoBehaviour {
                                 ac();
                             }
 
-                            (toolUsing.GetComponent<ClickOnTools>()).useTimes--;
+                            rawParent.GetComponent<ClickOnTools>().useTimes--;
                            
                             // Each use costs one; at zero the picture is destroyed and the
                             // selection cleared, otherwise it returns to its slot.
-                            ClickOnTools cot = toolUsing.GetComponent<ClickOnTools>();
+                            ClickOnTools cot = rawParent.GetComponent<ClickOnTools>();
                             if(cot.useTimes < 1)
                             {
                                 Destroy(tr.gameObject);
